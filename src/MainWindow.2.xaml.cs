@@ -450,6 +450,121 @@ namespace Midgard_Lernprogramm_wpf_v1
             Zauber_LesenundAufbauen(sWZauber, sZKlasse);
         }
 
+        /// <summary>
+        /// Works out the picked spell for the class and shows it; does nothing while no spell or
+        /// class is chosen. LesenLernkosten is called once only, as it divides again each call.
+        /// </summary>
+        private void Zauber_LesenundAufbauen(string sGZauber, string sKlasse)
+        {
+            if (!String.IsNullOrEmpty(sGZauber) && !String.IsNullOrEmpty(sKlasse))
+            {
+                LesenZauber(sGZauber, sKlasse);
+                tbZZauber.Text = LesenZauber();
+                tbZStufe.Text = LesenStufe();
+                tbZArt.Text = LesenArt();
+                tbZAP.Text = LesenAP();
+                tbZZauberdauer.Text = LesenZauberdauer();
+                tbZReichweite.Text = LesenReichweite();
+                tbZWirkungsziel.Text = LesenWirkungsziel();
+                tbZWirkungsbereich.Text = LesenWirkungsbereich();
+                tbZWirkungsdauer.Text = LesenWirkungsdauer();
+                tbZUrsprung.Text = LesenUrsprung();
+                tbZTyp.Text = LesenTyp();
+                tbZProzess.Text = LesenProzess();
+                tbZAgens.Text = LesenAgens();
+                tbZReagens.Text = LesenReagens();
+                tbZMaterial.Text = LesenMaterial();
+                tbZLernkosten.Text = LesenLernkosten();
+                tbZGold.Text = LesenGold();
+                // Last: a lower Maximum moves the value and runs this again through
+                // slZGold_ValueChanged.
+                slZGold.Maximum = iGoldmax;
+            }
+        }
+
+        /// <summary>
+        /// Fills lbZauber with the spells the class may learn, as "name, Stufe level".
+        /// </summary>
+        private void Zauberliste_Aufbauen()
+        {
+            TabelleFüllen(sZKlasse);
+            sWZauber = "";
+            lbZauber.Items.Clear();
+            for (int iLoop = 0; iLoop <= sNZauber.GetUpperBound(0); iLoop++)
+            {
+                if (ZauberNext())
+                {
+                    lbZauber.Items.Add(LesenZauber() + ", Stufe " + LesenStufe());
+                }
+            }
+        }
+
+        private void cbZKlasse_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (IsLoaded && cbZKlasse.SelectedIndex != -1)
+            {
+                sZKlasse = Convert.ToString(cbZKlasse.SelectedItem);
+                Zauberliste_Aufbauen();
+            }
+        }
+
+        private void cbZRasse_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (IsLoaded && cbZRasse.SelectedIndex != -1)
+            {
+                sZRasse = Convert.ToString(cbZRasse.SelectedItem);
+                if (sZRasse == "Elf")
+                {
+                    iElfKosten = 10;
+                }
+                else
+                {
+                    iElfKosten = 0;
+                }
+                Zauberliste_Aufbauen();
+            }
+        }
+
+        private void cbKZusatzzauber_Checked(object sender, RoutedEventArgs e)
+        {
+            bKZusatzzauber = cbKZusatzzauber.IsChecked == true;
+            Zauberliste_Aufbauen();
+        }
+
+        private void lbZauber_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (IsLoaded && lbZauber.SelectedIndex != -1)
+            {
+                sWZauber = Convert.ToString(lbZauber.SelectedItem);
+                Zauber_LesenundAufbauen(sWZauber, sZKlasse);
+            }
+        }
+
+        private void cbZRolle_Checked(object sender, RoutedEventArgs e)
+        {
+            bZRolle = cbZRolle.IsChecked == true;
+            Zauber_LesenundAufbauen(sWZauber, sZKlasse);
+        }
+
+        private void tbZPP_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            try
+            {
+                iZPP = Convert.ToInt32(tbZPP.Text);
+            }
+            catch
+            {
+                iZPP = 0;
+            }
+            Zauber_LesenundAufbauen(sWZauber, sZKlasse);
+        }
+
+        private void slZGold_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        {
+            iZslGold = Convert.ToInt32(slZGold.Value);
+            Zauber_LesenundAufbauen(sWZauber, sZKlasse);
+        }
+
         private void btZadd_Click(object sender, RoutedEventArgs e)
         {
             //addieren
@@ -472,6 +587,17 @@ namespace Midgard_Lernprogramm_wpf_v1
                 sAGrad = Convert.ToString(cbAGrad.SelectedItem);
                 // Clears the old result first: the overload below only fills in while sATage is
                 // still empty.
+                Ausdauer_rechnen();
+                Ausdauer_rechnen(sAKlasse, sAGrad);
+                Ausdauer_ausgeben();
+            }
+        }
+
+        private void cbAKlasse_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (IsLoaded && cbAKlasse.SelectedIndex != -1)
+            {
+                sAKlasse = Convert.ToString(cbAKlasse.SelectedItem);
                 Ausdauer_rechnen();
                 Ausdauer_rechnen(sAKlasse, sAGrad);
                 Ausdauer_ausgeben();

@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic; // List
 using System.Collections.ObjectModel; // ObservableColletion
+using System.IO;
+using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -52,5 +55,57 @@ namespace Midgard_Lernprogramm_wpf_v1
 		/// it starts empty rather than null.
 		/// </summary>
 		List<Listensatz> dgTabelle = new List<Listensatz>();
+
+        public MainWindow()
+        {
+            InitializeComponent();
+
+            aZKlassen = TabelleLesen("ZKlassen.csv");
+            aZKosten = TabelleLesen("ZKosten.csv");
+            aZauber = TabelleLesen("Zauber.csv");
+            aAKlassen = TabelleLesen("AKlassen.csv");
+            sNZauber = new string[aZauber.GetLength(0)];
+
+            for (int iLoop = 1; iLoop <= aZKlassen.GetUpperBound(0); iLoop++)
+            {
+                cbZKlasse.Items.Add(aZKlassen[iLoop, 0]);
+            }
+            for (int iLoop = 1; iLoop <= aAKlassen.GetUpperBound(0); iLoop++)
+            {
+                cbAKlasse.Items.Add(aAKlassen[iLoop, 0]);
+            }
+            for (int iGrad = 1; iGrad <= 30; iGrad++)
+            {
+                cbAGrad.Items.Add(Convert.ToString(iGrad));
+            }
+            // Ausdauer_rechnen treats "" as not chosen yet.
+            sAKlasse = "";
+            sAGrad = "";
+            iID = 1;
+        }
+
+        /// <summary>
+        /// Reads a semicolon-separated UTF-8 file from Daten/ beside the program; row 0 is the
+        /// header row, short rows are padded with "".
+        /// </summary>
+        private string[,] TabelleLesen(string sDatei)
+        {
+            string[] sZeilen = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Daten", sDatei), Encoding.UTF8);
+            int iSpalten = 0;
+            foreach (string sZeile in sZeilen)
+            {
+                iSpalten = Math.Max(iSpalten, sZeile.Split(';').Length);
+            }
+            string[,] aTabelle = new string[sZeilen.Length, iSpalten];
+            for (int iZeile = 0; iZeile < sZeilen.Length; iZeile++)
+            {
+                string[] sFelder = sZeilen[iZeile].Split(';');
+                for (int iSpalte = 0; iSpalte < iSpalten; iSpalte++)
+                {
+                    aTabelle[iZeile, iSpalte] = iSpalte < sFelder.Length ? sFelder[iSpalte] : "";
+                }
+            }
+            return aTabelle;
+        }
     }
 }
