@@ -169,15 +169,15 @@ namespace Midgard_Lernprogramm_wpf_v1
         }
 
         /// <summary>
-        /// True when the key is in the current sNZauber. A "ZZZ" argument also matches any empty
-        /// slot.
+        /// True when the key is in the current sNZauber. The filler "ZZZ" is no key: it matches no
+        /// slot, so a hidden spell is not found.
         /// </summary>
         public bool PrüfenZauber(string sNGZauber)
         {
             bool bEnde = false;
             for (int iLoop = 0; iLoop <= sNZauber.GetUpperBound(0); iLoop++)
             {
-                if (sNZauber[iLoop] == sNGZauber)
+                if (sNZauber[iLoop] == sNGZauber && sNGZauber != "ZZZ")
                 {
                     bEnde = true;
                     break;
@@ -333,14 +333,15 @@ namespace Midgard_Lernprogramm_wpf_v1
 
         /// <summary>
         /// With a scroll the cost is cut to a third by integer division, and it is written back to
-        /// iZLernkosten, so each further call divides again. Every 10 gold of iZslGold saves one
-        /// point, e.g. 60 with 25 gold gives 58.
+        /// iZLernkosten, so each further call divides again; iGoldmax follows the cut cost. Every
+        /// 10 gold of iZslGold saves one point, e.g. 60 with 25 gold gives 58.
         /// </summary>
         public string LesenLernkosten()
         {
             if (bZRolle)
             {
                 iZLernkosten = iZLernkosten / 3;
+                iGoldmax = iZLernkosten * 5;
             }
             return Convert.ToString(iZLernkosten - iZslGold / 10) ;
         }
@@ -777,8 +778,8 @@ namespace Midgard_Lernprogramm_wpf_v1
             dgListe.ItemsSource = null;
             dgListe.Items.Refresh();
 
-            // iLIndex keeps the last row selected and is not cleared after deleting, so it may
-            // point past the end; the bounds check then skips the delete.
+            // iLIndex is the row last selected, or -1 when none is: it is cleared after deleting,
+            // as the rows below move up, and the bounds check then skips the delete.
             if (iLIndex >= 0 && iLIndex < dgTabelle.Count)
             {
                 Listensatz OneLine = dgTabelle[iLIndex];
@@ -792,6 +793,7 @@ namespace Midgard_Lernprogramm_wpf_v1
                 // matching the list.
                 Summen_subtrahieren(OneLine.dgErfahrung, OneLine.dgGold, OneLine.dgTage);
                 dgTabelle.RemoveAt(iLIndex);
+                iLIndex = -1;
             }
             dgListe.ItemsSource = dgTabelle;
             dgListe.Items.Refresh();
@@ -805,6 +807,7 @@ namespace Midgard_Lernprogramm_wpf_v1
             dgTabelle.Clear();
             // Ids restart at 1 only when the list is emptied; deleting single rows leaves gaps.
             iID = 1;
+            iLIndex = -1;
             iLSumGold = 0;
             iLSumErfahrung = 0;
             iLSumTage = 0;

@@ -82,6 +82,8 @@ namespace Midgard_Lernprogramm_wpf_v1
             sAKlasse = "";
             sAGrad = "";
             iID = 1;
+            // No row is selected yet.
+            iLIndex = -1;
         }
 
         /// <summary>
