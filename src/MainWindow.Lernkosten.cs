@@ -784,11 +784,6 @@ namespace Midgard_Lernprogramm_wpf_v1
             {
                 Listensatz OneLine = dgTabelle[iLIndex];
 
-                string Erfahrung = OneLine.dgErfahrung;
-                string Gold = OneLine.dgGold;
-                string Lernen = OneLine.dgLernen;
-                string Tage = OneLine.dgTage;
-
                 // Subtracts the same parsed values Summen_addieren added, keeping the totals
                 // matching the list.
                 Summen_subtrahieren(OneLine.dgErfahrung, OneLine.dgGold, OneLine.dgTage);
@@ -916,7 +911,7 @@ namespace Midgard_Lernprogramm_wpf_v1
             double beginPHeight = dgListe.Height;
             dgListe.Height = beginHeight;
 
-            if (Convert.ToBoolean(PrintDialog1.ShowDialog()))
+            if (PrintDialog1.ShowDialog() == true)
             {
                 Size pageSize = new Size(dgListe.Width, dgListe.Height);
                 Point margin = new Point(20, 20);
