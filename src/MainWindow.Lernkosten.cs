@@ -647,16 +647,16 @@ namespace Midgard_Lernprogramm_wpf_v1
                     {
                         for (int iSpalte = 2; iSpalte <= aAKlassen.GetUpperBound(1); iSpalte++)
                         {
-                            int AKlasse;
+                            int iAGradGrenze;
                             try
                             {
-                                AKlasse = Convert.ToInt16(aAKlassen[0, iSpalte]);
+                                iAGradGrenze = Convert.ToInt16(aAKlassen[0, iSpalte]);
                             }
                             catch
                             {
-                                AKlasse = 1;
+                                iAGradGrenze = 1;
                             }
-                            if (iAGrad < AKlasse && sATage == "")
+                            if (iAGrad < iAGradGrenze && sATage == "")
                             {
                                 string sFormel = aAKlassen[iZeile, iSpalte];
                                 // Formula names are "<F>GK<n>": n picks the cost band, F the

@@ -39,8 +39,8 @@ namespace Midgard_Lernprogramm_wpf_v1
 		string sAttribut, sMindWert;
 		string [] sNZauber;
 		
-		int iRZauber; // Reichweite
-		int iSZauber; // Selbst
+		int iRZauber; // next slot of sNZauber for ZauberNext
+		int iSZauber; // aZauber row last found or loaded
 		string sZauberspruch, sArt, sStufe, sAPVerbrauch, sZauber, sZauberdauer, sReichweite, sWirkungsziel,
 			sWirkungsbereich, sWirkungsdauer, sUrsprung, sTyp, sProzess, sAgens, sReagens, sMaterial_Kosten;
 		
